@@ -1,0 +1,517 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO.Ports;
+using System.Management;
+using System.Net.WebSockets;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace LannoNix
+{
+    public partial class MainForm : Form
+    {
+        #region 매도 주문
+        /// <summary>
+        /// Sends a sell order for nQty shares and returns the order call's code. A non-positive
+        /// nQty sends nothing and returns 0, the same value a successful send returns.
+        /// </summary>
+        int sellOrder(string orderType, string stockCode, int nowPrice, int nQty)
+        {
+            string itemName = openApi.GetMasterCodeName(stockCode);
+
+            int retCode = 0;
+
+            string account = accountLabel.Text;
+            int callPrice = nowPrice;
+            // The first two characters of the combo text are the price-type code passed to
+            // SendOrder. "03" and "00" change the price; any other code sends nowPrice unchanged.
+            string hogaType = this.optionSellComboBox.Text.Substring(0, 2) as string;
+            if (nQty > 0)
+            {
+                if ("03".Equals(hogaType)) // 시장가
+                {
+                    // A market order is sent with price 0.
+                    callPrice = 0;
+                }
+                else if ("00".Equals(hogaType)) //지정가
+                {
+                    // A limit order moves the current price by the number of ticks set in the
+                    // up-down, using the stock's tick rules.
+                    callPrice = (int)hogaPrice.getHogaPrice(callPrice, (int)sellHogaNumericUpDown.Value, stockCode);
+                }
+                retCode = openApi.SendOrder("매도주문", DISPALY_NUM, account, 2, stockCode, nQty, callPrice, hogaType, "");
+                if (retCode == 0)
+                {
+                    // Lowers the sellable quantity in the holdings grid right away, so a later
+                    // sell before the next account refresh does not count the same shares. Only
+                    // the first row with this code is changed.
+                    for (int j = 0; j < this.stockDataGridView.RowCount; ++j)
+                    {
+                        if (stockDataGridView["잔고_종목코드", j].Value.ToString().Equals(stockCode))
+                        {
+                            int gaeng = ToInt(stockDataGridView["잔고_가능수량", j].Value);
+                            stockDataGridView["잔고_가능수량", j].Value = String.Format("{0:N0}", gaeng - nQty);
+                            break;
+                        }
+                    }
+                    // Logs the order in the order grid only after the order call accepted it.
+                    insertAutoDataGridView(orderType, stockCode, itemName, callPrice, nQty);
+                }
+                else
+                {
+                    CommonFunction.WriteMessage(this.messagTextBox, "-------------------------------------------");
+                    CommonFunction.WriteMessage(this.messagTextBox, "자동주문 매도주문이 실패하였습니다.");
+                    CommonFunction.WriteMessage(this.messagTextBox, "[자동주문 매도요청 실패][" + stockCode + "][" + itemName + "][" + retCode + "]");
+                }
+            }
+            return retCode;
+        }
+        #endregion
+
+        #region 매수 주문
+        /// <summary>
+        /// Sends a buy order for nQty shares and returns the order call's code. A non-positive nQty
+        /// sends nothing and returns 0.
+        /// </summary>
+        int buyOrder(string orderType, string stockCode, int nowPrice, int nQty)
+        {
+            string itemName = openApi.GetMasterCodeName(stockCode);
+
+            int retCode = 0;
+
+            string account = accountLabel.Text;
+            int callPrice = nowPrice;
+            string hogaType = this.optionBuyComboBox.Text.Substring(0, 2) as string;
+            if (nQty > 0)
+            {
+                if ("03".Equals(hogaType)) // 시장가
+                {
+                    callPrice = 0;
+                }
+                else if ("00".Equals(hogaType)) //지정가
+                {
+                    callPrice = (int)hogaPrice.getHogaPrice(callPrice, (int)buyHogaNumericUpDown.Value, stockCode);
+                }
+                retCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 1, stockCode, nQty, callPrice, hogaType, "");
+                if (retCode == 0)
+                {
+                    insertAutoDataGridView(orderType, stockCode, itemName, callPrice, nQty);
+                    // Counts only orders the call accepted. requestAccount resets this count to
+                    // the number of holdings.
+                    this.DAY_BUY_COUNT++;
+                    // Removing before adding keeps a single entry per code in buyItemList, moved
+                    // to the end.
+                    removeBuyItemList(stockCode, itemName);
+                    ItemInfo data = new ItemInfo(stockCode, itemName);
+                    buyItemList.Add(data);
+                }
+                else
+                {
+                    CommonFunction.WriteMessage(this.messagTextBox, "-------------------------------------------");
+                    CommonFunction.WriteMessage(this.messagTextBox, "자동주문 매수주문이 실패하였습니다.");
+                    CommonFunction.WriteMessage(this.messagTextBox, "[자동주문 매수요청 실패][" + stockCode + "][" + itemName + "][" + retCode + "]");
+                }
+            }
+            return retCode;
+        }
+        #endregion
+
+        #region Blink 타이머
+
+        /// <summary>
+        /// Each tick swaps between the normal and dim icon, so an icon blinks only while its
+        /// connection is up.
+        /// </summary>
+        private void blinkTimer_Tick(object sender, EventArgs e)
+        {
+            _blinkPhase = !_blinkPhase;
+
+            if (Common.isLogin)
+                connectionStatusLabel.Image = _blinkPhase ? (Image)_imgGreenDim : (Image)_imgGreen;
+
+            if (_mangoState == "connected")
+                mangoStatusLabel.Image = _blinkPhase ? (Image)_imgBlueDim : (Image)_imgBlue;
+        }
+        #endregion
+
+        #region 조건식 변경
+        public void buyCondition_SelectionChanged(object sender, EventArgs e)
+        {
+        }
+        #endregion
+
+        #region 계좌번호 변경
+        /// <summary>
+        /// The three requests are started without waiting, so their replies can fill the grids in
+        /// any order.
+        /// </summary>
+        public void account_SelectionChanged(object sender, EventArgs e)
+        {
+            this.requestAccount();
+            this.requestAccount2();
+            this.requestAccount3();
+        }
+        #endregion
+
+        #region 계좌 조회
+        private void requestAccount_Click(object sender, EventArgs e)
+        {
+            this.requestAccount();
+            this.requestAccount2();
+            this.requestAccount3();
+        }
+
+        /// <summary>
+        /// Reloads the balance summary and rebuilds the holdings grid. It merges in the saved
+        /// per-position settings, then saves them again.
+        /// </summary>
+        private async Task requestAccount()
+        {
+            if (!Common.isLogin)
+            {
+                using (var messageBox = new CenterWinDialog(this))
+                {
+                    MessageBox.Show("먼저 키움 로그인 하시기 바랍니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                return;
+            }
+
+            if (string.IsNullOrEmpty(accountLabel.Text))
+            {
+                using (var messageBox = new CenterWinDialog(this))
+                {
+                    MessageBox.Show("계좌번호를 선택 하시기 바랍니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                return;
+            }
+
+            // ── REST API ────────────────────────────────────────────
+            var accountResult = await openApi.Rest.GetAccountBalance(accountLabel.Text);
+            // A null result leaves the grid and labels as they were.
+            if (accountResult == null)        // 오류 또는 HTTP 실패
+                return;
+            // ───────────────────────────────────────────────────────
+
+            String account = accountLabel.Text;
+
+            //수익율= ((현재가 / 평단가) -1) * 100 - 수수료율
+            amountLabel1.Text = String.Format("{0:N0}", KV.L(accountResult.tot_pur_amt));
+            amountLabel2.Text = String.Format("{0:N0}", KV.L(accountResult.tot_evlt_amt));
+            amountLabel3.Text = String.Format("{0:N0}", KV.L(accountResult.tot_evlt_pl));
+            amountLabel4.Text = String.Format("{0:N0}", KV.L(accountResult.prsm_dpst_aset_amt));
+            // The total return rate is shown divided by 100.
+            amountLabel5.Text = String.Format("{0:F2}", KV.D(accountResult.tot_prft_rt) / 100);
+
+            //종목 정보 리스트
+            this.stockDataGridView.Rows.Clear();
+
+            // ── 계좌 평가 잔고 내역 (acnt_evlt_remn_indv_tot) ──────
+            var holdings = accountResult.acnt_evlt_remn_indv_tot
+                          ?? new System.Collections.Generic.List<AccountHoldingItem>();
+
+            // The daily buy count restarts from the number of stocks held now.
+            this.DAY_BUY_COUNT = holdings.Count;
+            this.totalStockCountLabel.Text = this.DAY_BUY_COUNT.ToString();
+
+            // 종목명 캐시
+            foreach (var h in holdings)
+            {
+                // Fills the name cache so GetMasterCodeName can return these names later.
+                if (!string.IsNullOrEmpty(h.stk_cd) && !string.IsNullOrEmpty(h.stk_nm))
+                    openApi.Rest.SetCodeNameCache(KV.Code(h.stk_cd), h.stk_nm);
+            }
+            // ───────────────────────────────────────────────────────
+
+            for (int i = 0; i < holdings.Count; i++)
+            {
+                var item = holdings[i];
+
+                string 종목번호 = KV.Code(item.stk_cd);
+                string 종목명 = (item.stk_nm ?? "").Trim();
+                int 당일_실현_손익 = KV.I(item.evltv_prft);
+                int 매입가 = KV.I(item.pur_pric);
+                int 현재가 = KV.I(item.cur_prc);
+                // Return after a fixed 0.22 point cost deduction. For example, buying at 10,000
+                // with a current price of 10,500 gives 5.00 - 0.22 = 4.78. A zero buy price gives
+                // 0 instead of dividing by zero.
+                double 수익율 = 매입가 != 0 ? 100.0 * (현재가 - 매입가) / 매입가 - 0.22 : 0;
+                int 보유수량 = KV.I(item.rmnd_qty);
+                // The sellable quantity starts equal to the quantity held. sellOrder lowers it
+                // until the next refresh.
+                int 가능수량 = KV.I(item.rmnd_qty);
+                long 평가금액 = KV.L(item.evlt_amt);
+                long 매입금액 = KV.L(item.pur_amt);
+                long 수수료합 = KV.L(item.sum_cmsn);
+                long 세금 = KV.L(item.tax);
+
+                string 구분 = "신규매수";
+                string 분할매수횟수 = "0";
+                string 목표수익율 = "0";
+                string 스탑기준율 = "0";
+                string 매도보류 = "";
+                string 강제청산 = "";
+                Boolean 매도제외 = false;
+                string item_분할매수횟수이익 = "0";
+                string item_트레이딩뷰매수횟수 = "0";
+                string item_분할매도횟수손실 = "0";
+                string item_분할매도횟수 = "0";
+                string item_목표수익율손실 = "0";
+                string item_스탑기준율손실 = "0";
+
+                // 기존 주문 정보 반영
+                foreach (OrderModel order in Common.orderList)
+                    if (string.IsNullOrEmpty(order.계좌)) order.계좌 = account;
+
+                // Saved entries with no account were given the current account just above, so
+                // older entries still match here.
+                OrderModel tempItem = Common.orderList.Find(o => o.종목코드 == 종목번호 && o.계좌 == account);
+                if (tempItem != null)
+                {
+                    구분 = tempItem.구분;
+                    분할매수횟수 = tempItem.분할매수횟수;
+                    목표수익율 = tempItem.목표수익율;
+                    스탑기준율 = tempItem.스탑기준율;
+                    _ = tempItem.매매가능수량;
+                    매도보류 = tempItem.매도보류;
+                    강제청산 = tempItem.강제청산;
+                    매도제외 = tempItem.매도제외;
+                    item_분할매수횟수이익 = tempItem.분할매수횟수이익;
+                    item_트레이딩뷰매수횟수 = tempItem.트레이딩뷰매수횟수;
+                    item_분할매도횟수손실 = tempItem.분할매도횟수손실;
+                    item_분할매도횟수 = tempItem.분할매도횟수;
+                    item_목표수익율손실 = tempItem.목표수익율손실;
+                    item_스탑기준율손실 = tempItem.스탑기준율손실;
+                }
+
+                // On the first load after start, the hold and forced-sell deadlines are shown as
+                // "-". Later loads fill an empty deadline with now plus the set minutes. For
+                // example, at 14:00:00 with 5 minutes the deadline is 14:05:00. An unchecked box
+                // gives "-".
+                if (!this.isAccountFirst)
+                {
+                    if (string.IsNullOrEmpty(매도보류))
+                        매도보류 = delaySellCheckBox.Checked ? DateTime.Now.AddMinutes((double)delaySellNumericUpDown.Value).ToString("HH:mm:ss") : "-";
+                    if (string.IsNullOrEmpty(강제청산))
+                        강제청산 = timeSellCheckBox.Checked ? DateTime.Now.AddMinutes((double)timeSellNumericUpDown.Value).ToString("HH:mm:ss") : "-";
+                }
+                else
+                {
+                    매도보류 = "-";
+                    강제청산 = "-";
+                }
+
+                // The row count taken before Add is the index of the new row.
+                int n1 = this.stockDataGridView.Rows.Count;
+                this.stockDataGridView.Rows.Add();
+                stockDataGridView["잔고_구분", n1].Value = 구분;
+                stockDataGridView["잔고_종목명", n1].Value = 종목명;
+                stockDataGridView["잔고_수익률", n1].Value = String.Format("{0:F2}", 수익율);
+                stockDataGridView["잔고_목표수익율", n1].Value = 목표수익율;
+                stockDataGridView["잔고_스탑기준율", n1].Value = 스탑기준율;
+                stockDataGridView["잔고_목표수익율손실", n1].Value = item_목표수익율손실;
+                stockDataGridView["잔고_스탑기준율손실", n1].Value = item_스탑기준율손실;
+                stockDataGridView["잔고_현재가", n1].Value = String.Format("{0:N0}", 현재가);
+                stockDataGridView["잔고_매입가", n1].Value = String.Format("{0:N0}", 매입가);
+                stockDataGridView["잔고_보유수량", n1].Value = String.Format("{0:N0}", 보유수량);
+                stockDataGridView["잔고_가능수량", n1].Value = String.Format("{0:N0}", 가능수량);
+                stockDataGridView["잔고_종목코드", n1].Value = 종목번호;
+                stockDataGridView["잔고_평가손익", n1].Value = String.Format("{0:N0}", 당일_실현_손익);
+                stockDataGridView["잔고_매도", n1].Value = "전체매도";
+                stockDataGridView["잔고_절반매도", n1].Value = "절반매도";
+                stockDataGridView["잔고_평가금액", n1].Value = String.Format("{0:N0}", 평가금액);
+                stockDataGridView["잔고_매입금액", n1].Value = String.Format("{0:N0}", 매입금액);
+                stockDataGridView["잔고_수수료합", n1].Value = String.Format("{0:N0}", 수수료합);
+                stockDataGridView["잔고_세금", n1].Value = String.Format("{0:N0}", 세금);
+                stockDataGridView["잔고_매도보류", n1].Value = 매도보류;
+                stockDataGridView["잔고_강제청산", n1].Value = 강제청산;
+                stockDataGridView["잔고_매도제외", n1].Value = 매도제외;
+                stockDataGridView["잔고_트레이딩뷰매수횟수", n1].Value = item_트레이딩뷰매수횟수;
+                stockDataGridView["잔고_분할매도횟수", n1].Value = item_분할매도횟수;
+                stockDataGridView["잔고_분할매수횟수이익", n1].Value = item_분할매수횟수이익;
+                stockDataGridView["잔고_분할매도횟수손실", n1].Value = item_분할매도횟수손실;
+                stockDataGridView["잔고_분할매수횟수", n1].Value = 분할매수횟수;
+
+                // Gains are shown in red and losses in blue. Zero keeps the default color.
+                if (당일_실현_손익 > 0) stockDataGridView["잔고_평가손익", n1].Style.ForeColor = Color.Red;
+                else if (당일_실현_손익 < 0) stockDataGridView["잔고_평가손익", n1].Style.ForeColor = Color.Blue;
+                if (수익율 > 0) stockDataGridView["잔고_수익률", n1].Style.ForeColor = Color.Red;
+                else if (수익율 < 0) stockDataGridView["잔고_수익률", n1].Style.ForeColor = Color.Blue;
+
+                // The background color marks the strategy type. Any other type is white.
+                if (구분.Equals("트레일링"))
+                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.LightGray;
+                else if (구분.Equals("분할매수"))
+                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.Yellow;
+                else if (구분.Equals("분할익절") || 구분.Equals("분할손절"))
+                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.Aqua;
+                else
+                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.White;
+
+                // A stock that is now held drops one matching entry from each pending list,
+                // searching from the end.
+                for (int k = buyWaterItemList.Count - 1; k >= 0; k--)
+                    if (종목번호.Equals(buyWaterItemList[k].itemCode)) { buyWaterItemList.RemoveAt(k); break; }
+                for (int k = buyFireItemList.Count - 1; k >= 0; k--)
+                    if (종목번호.Equals(buyFireItemList[k].itemCode)) { buyFireItemList.RemoveAt(k); break; }
+                for (int k = divideLossItemList.Count - 1; k >= 0; k--)
+                    if (종목번호.Equals(divideLossItemList[k].itemCode)) { divideLossItemList.RemoveAt(k); break; }
+
+                // Unless re-buying is allowed, a held stock is taken off the buy list.
+                if (!reBuyCheckBox.Checked) removeBuyItemList(종목번호, 종목명);
+            }
+
+            // The flag is cleared after the first load. saveOrder then writes the grid back, so
+            // settings for stocks no longer held are dropped for this account.
+            searchRealStock();
+            this.isAccountFirst = false;
+
+            saveOrder();
+            if (!this.isTrading) setOnceAmount();
+        }
+
+        /// <summary>
+        /// Rebuilds the open-order grid. Row i matches order i because the grid is cleared first.
+        /// </summary>
+        private async Task requestAccount2()
+        {
+            if (!Common.isLogin || string.IsNullOrEmpty(accountLabel.Text)) return;
+
+            var unfilledResult = await openApi.Rest.GetUnfilledOrders(accountLabel.Text);
+            if (unfilledResult == null) return;
+
+            this.outstandingDataGridView.Rows.Clear();
+            var items = unfilledResult.oso ?? new System.Collections.Generic.List<UnfilledOrderItem>();
+
+            for (int i = 0; i < items.Count; i++)
+            {
+                var item = items[i];
+                this.outstandingDataGridView.Rows.Add();
+                outstandingDataGridView["미체결_주문번호", i].Value = (item.ord_no ?? "").Trim();
+                outstandingDataGridView["미체결_종목코드", i].Value = (item.stk_cd ?? "").Trim();
+                outstandingDataGridView["미체결_종목명", i].Value = (item.stk_nm ?? "").Trim();
+                outstandingDataGridView["미체결_주문수량", i].Value = String.Format("{0:N0}", KV.I(item.ord_qty));
+                outstandingDataGridView["미체결_주문가격", i].Value = String.Format("{0:N0}", KV.I(item.ord_pric));
+                outstandingDataGridView["미체결_미체결수량", i].Value = String.Format("{0:N0}", KV.I(item.oso_qty));
+                outstandingDataGridView["미체결_주문구분", i].Value = (item.io_tp_nm ?? "").Trim();
+                outstandingDataGridView["미체결_시간", i].Value = (item.tm ?? "").Trim();
+                outstandingDataGridView["미체결_현재가", i].Value = String.Format("{0:N0}", KV.I(item.cur_prc));
+                outstandingDataGridView["미체결_주문취소", i].Value = "주문취소";
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds today's realized-profit grid. The total label is updated only when a total is
+        /// returned.
+        /// </summary>
+        private async Task requestAccount3()
+        {
+            if (!Common.isLogin || string.IsNullOrEmpty(accountLabel.Text)) return;
+
+            String account = accountLabel.Text;
+
+            var dailyResult = await openApi.Rest.GetTodayRealizedProfit(account);
+            if (dailyResult == null) return;
+
+            var items = dailyResult.tdy_rlzt_pl_dtl ?? new System.Collections.Generic.List<DailyPnlItem>();
+            this.dayDataGridView.Rows.Clear();
+
+            string 당일_총손익 = dailyResult.tdy_rlzt_pl;
+            if (!string.IsNullOrEmpty(당일_총손익))
+                amountLabel6.Text = String.Format("{0:N0}", this.ToLong(당일_총손익)).Trim();
+
+            for (int i = 0; i < items.Count; i++)
+            {
+                var item = items[i];
+                double 당일매도손익 = KV.D(item.tdy_sel_pl);
+                this.dayDataGridView.Rows.Add();
+                dayDataGridView["당일_종목명", i].Value = (item.stk_nm ?? "").Trim();
+                dayDataGridView["당일_체결량", i].Value = String.Format("{0:N0}", KV.D(item.cntr_qty));
+                dayDataGridView["당일_매입단가", i].Value = String.Format("{0:N0}", KV.D(item.buy_uv));
+                dayDataGridView["당일_체결가", i].Value = String.Format("{0:N0}", KV.D(item.cntr_pric));
+                dayDataGridView["당일_당일매도손익", i].Value = String.Format("{0:N0}", 당일매도손익);
+                dayDataGridView["당일_손익율", i].Value = (item.pl_rt ?? "").Trim();
+                dayDataGridView["당일_종목코드", i].Value = (item.stk_cd ?? "").Trim();
+
+                if (당일매도손익 > 0) dayDataGridView["당일_당일매도손익", i].Style.ForeColor = Color.Red;
+                else if (당일매도손익 < 0) dayDataGridView["당일_당일매도손익", i].Style.ForeColor = Color.Blue;
+            }
+        }
+        #endregion
+        #region 주문 저장
+        /// <summary>
+        /// Replaces this account's saved settings with the current holdings grid and writes every
+        /// account's settings to the file. Entries for other accounts are kept. The columns read
+        /// with a plain ToString must not be null in any row.
+        /// </summary>
+        private void saveOrder()
+        {
+            Console.WriteLine("[saveOrder][START]");
+            string account = accountLabel.Text;
+            for (int i = Common.orderList.Count - 1; i >= 0; i--)
+            {
+                OrderModel item = Common.orderList[i] as OrderModel;
+                if (account.Equals(item.계좌))
+                    Common.orderList.RemoveAt(i);
+            }
+            for (int i = 0; i < this.stockDataGridView.RowCount; ++i)
+            {
+                string 구분 = stockDataGridView["잔고_구분", i].Value.ToString();
+                string code = stockDataGridView["잔고_종목코드", i].Value.ToString();
+                string 분할매수횟수 = stockDataGridView["잔고_분할매수횟수", i].Value.ToString();
+                string 목표수익율 = stockDataGridView["잔고_목표수익율", i].Value.ToString();
+                string 스탑기준율 = stockDataGridView["잔고_스탑기준율", i].Value.ToString();
+                string str_qty = stockDataGridView["잔고_보유수량", i].Value?.ToString() ?? "";
+                String 매도보류 = stockDataGridView["잔고_매도보류", i].Value?.ToString() ?? "";
+                String 강제청산 = stockDataGridView["잔고_강제청산", i].Value?.ToString() ?? "";
+                Boolean 매도제외 = System.Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
+                string item_분할매수횟수이익 = stockDataGridView["잔고_분할매수횟수이익", i].Value.ToString();
+                // The grid shows the quantity with thousands separators, so the commas are removed
+                // before storing.
+                if (!string.IsNullOrEmpty(str_qty)) str_qty = str_qty.Replace(",", "");
+                string item_트레이딩뷰매수횟수 = stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value.ToString();
+                string item_분할매도횟수손실 = stockDataGridView["잔고_분할매도횟수손실", i].Value.ToString();
+                string item_분할매도횟수 = stockDataGridView["잔고_분할매도횟수", i].Value.ToString();
+                string item_목표수익율손실 = stockDataGridView["잔고_목표수익율손실", i].Value.ToString();
+                string item_스탑기준율손실 = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString();
+                OrderModel order_data = new OrderModel(account, 구분, code, 분할매수횟수, 목표수익율, 스탑기준율, str_qty, 매도보류, 강제청산, 매도제외,
+                    item_분할매수횟수이익, item_트레이딩뷰매수횟수, item_분할매도횟수손실, item_분할매도횟수, item_목표수익율손실, item_스탑기준율손실);
+                Common.orderList.Add(order_data);
+            }
+
+            string order_file_content = JsonConvert.SerializeObject(Common.orderList);
+
+            CommonFunction.WriteFile(Constants.ORDER_FILE_PATH, order_file_content);
+
+            Console.WriteLine("[saveOrder][END]");
+        }
+
+        /// <summary>
+        /// Replaces the in-memory settings with the file's contents. A missing or empty file leaves
+        /// the list as it is.
+        /// </summary>
+        private void loadOrder()
+        {
+            string order_file_content = CommonFunction.ReadFile(Constants.ORDER_FILE_PATH);
+            if (string.IsNullOrEmpty(order_file_content)) return;
+
+            Common.orderList.Clear();
+
+            OrderModel[] items = JsonConvert.DeserializeObject<OrderModel[]>(order_file_content);
+            foreach (OrderModel item in items)
+            {
+                // Deadlines are saved as times of day only, so values from an earlier session are
+                // reset to "-".
+                item.매도보류 = "-";
+                item.강제청산 = "-";
+            }
+            Common.orderList.AddRange(items);
+        }
+        private void saveButton_Click(object sender, EventArgs e)
+        {
+            saveConfig();
+        }
+        #endregion
+    }
+}
