@@ -24,7 +24,7 @@ namespace LannoNix
     public class KiwoomRestService
     {
         // ── REST 엔드포인트 (운영 서버) ─────────────────────────────────────
-        private const string BASE_URL = "https://api.kiwoom.com";
+        private static readonly string BASE_URL = Environment.GetEnvironmentVariable("KIWOOM_REST_URL") ?? "https://api.kiwoom.com";
 
         // ── 공용 HttpClient ────────────────────────────────────────────────
         private static readonly HttpClient _http = new HttpClient();
@@ -289,7 +289,7 @@ namespace LannoNix
         {
             var body = new JObject
             {
-                ["all_stk_tp"] = "1",  // 0=전종목, 1=종목지정
+                ["all_stk_tp"] = "0",  // 0=전종목, 1=종목지정
                 ["trde_tp"]    = "0",  // 0=전체
                 ["stk_cd"]     = "",   // 종목코드 (전체면 빈값)
                 ["stex_tp"]    = "0"   // 0=통합
@@ -318,10 +318,9 @@ namespace LannoNix
         }
 
         /// <summary>당일실현손익 조회 (ka10077)</summary>
-        /// <param name="accNo">요청 본문의 stk_cd 로 전송되는 값</param>
         public async Task<DailyPnlResponse> GetTodayRealizedProfit(string accNo)
         {
-            var body = new JObject { ["stk_cd"] = accNo };
+            var body = new JObject { ["stk_cd"] = "" };
 
             var req = BuildRequest(HttpMethod.Post, "/api/dostk/acnt", "ka10077", body);
             try

@@ -12,7 +12,7 @@ namespace LannoNix
 {
     public class KiwoomWebSocketService
     {
-        private const string WS_URL = "wss://api.kiwoom.com:10000/api/dostk/websocket";
+        private static readonly string WS_URL = Environment.GetEnvironmentVariable("KIWOOM_WS_URL") ?? "wss://api.kiwoom.com:10000/api/dostk/websocket";
 
         private ClientWebSocket _ws;
         private CancellationTokenSource _cts;

@@ -12,6 +12,296 @@ namespace LannoNix
 {
     public partial class MainForm : Form
     {
+        #region 필드
+        // 키움 REST/WebSocket 어댑터. 생성 직후 SetUiControl(this)로 UI 스레드에 붙인다.
+        private KiwoomApiAdapter openApi;
+        private HogaPrice hogaPrice = new HogaPrice();
+        private string DISPALY_NUM = "1000";
+        private int DAY_BUY_COUNT = 0;
+        private bool isAccountFirst = true;
+        private bool isTrading = false;
+        private List<ItemInfo> buyItemList = new List<ItemInfo>();
+        private List<ItemInfo> buyWaterItemList = new List<ItemInfo>();
+        private List<ItemInfo> buyFireItemList = new List<ItemInfo>();
+        private List<ItemInfo> divideLossItemList = new List<ItemInfo>();
+
+        private bool _blinkPhase;
+        // Nothing in this program connects that service, so it stays idle.
+        private string _mangoState = "idle";
+        private Bitmap _imgGreen = makeDot(Color.LimeGreen);
+        private Bitmap _imgGreenDim = makeDot(Color.DarkOliveGreen);
+        private Bitmap _imgBlue = makeDot(Color.DodgerBlue);
+        private Bitmap _imgBlueDim = makeDot(Color.SlateGray);
+        #endregion
+
+        #region 생성자
+        public MainForm()
+        {
+            InitializeComponent();
+
+            openApi = new KiwoomApiAdapter();
+            openApi.SetUiControl(this);
+            openApi.OnEventConnect += openApi_OnEventConnect;
+            openApi.OnReceiveConditionVer += openApi_OnReceiveConditionVer;
+            openApi.OnReceiveRealCondition += openApi_OnReceiveRealCondition;
+            openApi.OnReceiveMsg += openApi_OnReceiveMsg;
+            openApi.Ws.OnReceiveRealPrice += Ws_OnReceiveRealPrice;
+            openApi.Ws.OnReceiveOrderNotify += Ws_OnReceiveOrderNotify;
+
+            connectionStatusLabel.Image = _imgGreenDim;
+            mangoStatusLabel.Image = _imgBlueDim;
+
+            loadConfig();
+            loadOrder();
+            blinkTimer.Start();
+        }
+
+        private static Bitmap makeDot(Color color)
+        {
+            Bitmap bmp = new Bitmap(12, 12);
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (Brush brush = new SolidBrush(color))
+                g.FillEllipse(brush, 1, 1, 10, 10);
+            return bmp;
+        }
+        #endregion
+
+        #region 로그인
+        private async void loginButton_Click(object sender, EventArgs e)
+        {
+            CommonFunction.WriteMessage(this.messagTextBox, "키움 로그인 요청");
+            await openApi.CommConnectAsync(appKeyTextBox.Text.Trim(), secretKeyTextBox.Text.Trim());
+        }
+
+        private void openApi_OnEventConnect(object sender, KiwoomEventConnectArgs e)
+        {
+            if (e.ReturnCode != 0)
+            {
+                CommonFunction.WriteMessage(this.messagTextBox, "[로그인 실패][" + e.ReturnCode + "] " + e.ReturnMsg);
+                return;
+            }
+            Common.isLogin = true;
+            CommonFunction.WriteMessage(this.messagTextBox, "키움 로그인 성공");
+
+            accountLabel.Items.Clear();
+            foreach (string acc in openApi.GetLoginInfo("ACCLIST").Split(';'))
+                if (!string.IsNullOrEmpty(acc.Trim())) accountLabel.Items.Add(acc.Trim());
+            if (accountLabel.Items.Count > 0) accountLabel.SelectedIndex = 0;
+
+            openApi.GetConditionLoad();
+        }
+
+        private void openApi_OnReceiveConditionVer(object sender, KiwoomReceiveConditionVerArgs e)
+        {
+            buyConditionComboBox.Items.Clear();
+            if (e.lRet != 1) return;
+            // "seq^name;seq^name": each entry is shown as it is and split again on start.
+            foreach (string cond in openApi.GetConditionNameList().Split(';'))
+                if (!string.IsNullOrEmpty(cond)) buyConditionComboBox.Items.Add(cond);
+        }
+
+        private void openApi_OnReceiveMsg(object sender, KiwoomReceiveMsgArgs e)
+        {
+            CommonFunction.WriteMessage(this.messagTextBox, "[" + e.sRQName + "][" + e.sTrCode + "] " + e.sMsg);
+        }
+        #endregion
+
+        #region 수동 매도 / 주문취소
+        private void stockDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0) return;
+            string column = stockDataGridView.Columns[e.ColumnIndex].Name;
+            if (column != "잔고_매도" && column != "잔고_절반매도") return;
+
+            string code = stockDataGridView["잔고_종목코드", e.RowIndex].Value.ToString();
+            int price = ToInt(stockDataGridView["잔고_현재가", e.RowIndex].Value);
+            int qty = ToInt(stockDataGridView["잔고_가능수량", e.RowIndex].Value);
+            if (column == "잔고_절반매도") qty = qty / 2;
+            sellOrder(column == "잔고_매도" ? "전체매도" : "절반매도", code, price, qty);
+        }
+
+        private void stockDataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            saveOrder();
+        }
+
+        private void outstandingDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || outstandingDataGridView.Columns[e.ColumnIndex].Name != "미체결_주문취소") return;
+
+            string orderNo = outstandingDataGridView["미체결_주문번호", e.RowIndex].Value.ToString();
+            string code = outstandingDataGridView["미체결_종목코드", e.RowIndex].Value.ToString();
+            int qty = ToInt(outstandingDataGridView["미체결_미체결수량", e.RowIndex].Value);
+            openApi.SendOrder("주문취소", DISPALY_NUM, accountLabel.Text, 3, code, qty, 0, "00", orderNo);
+        }
+        #endregion
+
+        #region 실시간 시세 / 체결통보
+        // Both events come from the WebSocket's worker thread, so they are handed to the form.
+        private void Ws_OnReceiveRealPrice(object sender, WsRealPriceData data)
+        {
+            if (IsHandleCreated) BeginInvoke(new Action(() => updateRealPrice(data)));
+        }
+
+        private void updateRealPrice(WsRealPriceData data)
+        {
+            for (int i = 0; i < stockDataGridView.RowCount; i++)
+            {
+                if (!data.StockCode.Equals(stockDataGridView["잔고_종목코드", i].Value?.ToString())) continue;
+                int 매입가 = ToInt(stockDataGridView["잔고_매입가", i].Value);
+                double 수익율 = 매입가 != 0 ? 100.0 * (data.현재가 - 매입가) / 매입가 - 0.22 : 0;
+                stockDataGridView["잔고_현재가", i].Value = String.Format("{0:N0}", data.현재가);
+                stockDataGridView["잔고_수익률", i].Value = String.Format("{0:F2}", 수익율);
+                stockDataGridView["잔고_수익률", i].Style.ForeColor = 수익율 > 0 ? Color.Red : 수익율 < 0 ? Color.Blue : Color.Empty;
+            }
+        }
+
+        private void Ws_OnReceiveOrderNotify(object sender, WsOrderNotifyData data)
+        {
+            if (!IsHandleCreated) return;
+            BeginInvoke(new Action(() =>
+            {
+                CommonFunction.WriteMessage(this.messagTextBox, "[주문체결통보][" + data.OrderStatus + "][" + data.StockCode + "][" + data.StockName + "] 주문번호:" + data.OrderNo
+                    + " 주문수량:" + data.OrderQty + " 미체결:" + data.RemainQty + " 체결가:" + data.FillPrice + " 체결량:" + data.FillQty);
+                if (KV.I(data.FillQty) > 0)
+                {
+                    this.requestAccount();
+                    this.requestAccount2();
+                    this.requestAccount3();
+                }
+            }));
+        }
+        #endregion
+
+        #region 자동매매
+        private void startTradingButton_Click(object sender, EventArgs e)
+        {
+            if (buyConditionComboBox.SelectedIndex < 0)
+            {
+                using (var messageBox = new CenterWinDialog(this))
+                {
+                    MessageBox.Show("매수 조건식을 선택 하시기 바랍니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                return;
+            }
+            string[] cond = buyConditionComboBox.Text.Split('^');
+            isTrading = true;
+            openApi.AutoReconnectEnabled = true;
+            setOnceAmount();
+            openApi.SendCondition(DISPALY_NUM, cond[1], int.Parse(cond[0]), 1);
+            setTradingButtons();
+            CommonFunction.WriteMessage(this.messagTextBox, "자동매매 시작 [" + cond[1] + "]");
+        }
+
+        private void stopTradingButton_Click(object sender, EventArgs e)
+        {
+            string[] cond = buyConditionComboBox.Text.Split('^');
+            openApi.SendConditionStop(DISPALY_NUM, cond[1], int.Parse(cond[0]));
+            isTrading = false;
+            openApi.AutoReconnectEnabled = false;
+            setTradingButtons();
+            CommonFunction.WriteMessage(this.messagTextBox, "자동매매 정지 [" + cond[1] + "]");
+        }
+
+        // The condition cannot change while trading, so stop always ends the one that started.
+        private void setTradingButtons()
+        {
+            startTradingButton.Enabled = !isTrading;
+            stopTradingButton.Enabled = isTrading;
+            buyConditionComboBox.Enabled = !isTrading;
+        }
+
+        private async void openApi_OnReceiveRealCondition(object sender, KiwoomReceiveRealConditionArgs e)
+        {
+            if (!isTrading || e.strType != "I" || e.strConditionIndex != buyConditionComboBox.Text.Split('^')[0]) return;
+
+            string code = e.sTrCode;
+            var info = await openApi.Rest.GetStockPrice(code);
+            int price = KV.I(info["lastPrice"]?.ToString());
+
+            // Checked after the price query, as other hits may have bought in the meantime.
+            if (!isTrading || price <= 0 || buyItemList.Exists(item => item.itemCode == code)) return;
+            for (int i = 0; i < stockDataGridView.RowCount; i++)
+                if (code.Equals(stockDataGridView["잔고_종목코드", i].Value?.ToString())) return;
+            if (DAY_BUY_COUNT >= (int)maxBuyCountNumericUpDown.Value) return;
+
+            buyOrder("조건매수", code, price, (int)(ToLong(onceAmountLabel.Text) / price));
+        }
+
+        /// <summary>1회 매수금액 = 추정예탁자산 / 최대매수종목수.</summary>
+        private void setOnceAmount()
+        {
+            onceAmountLabel.Text = String.Format("{0:N0}", ToLong(amountLabel4.Text) / (long)maxBuyCountNumericUpDown.Value);
+        }
+        #endregion
+
+        #region 보조 함수
+        private int ToInt(object value) => KV.I(value?.ToString());
+
+        private long ToLong(string value) => KV.L(value);
+
+        private void removeBuyItemList(string code, string name)
+        {
+            buyItemList.RemoveAll(item => item.itemCode == code);
+        }
+
+        private void insertAutoDataGridView(string orderType, string code, string name, int price, int qty)
+        {
+            autoDataGridView.Rows.Insert(0, DateTime.Now.ToString("HH:mm:ss"), orderType, code, name, String.Format("{0:N0}", price), String.Format("{0:N0}", qty));
+        }
+
+        /// <summary>잔고 종목을 실시간 시세에 등록한다.</summary>
+        private void searchRealStock()
+        {
+            var codes = new List<string>();
+            for (int i = 0; i < stockDataGridView.RowCount; i++)
+                codes.Add(stockDataGridView["잔고_종목코드", i].Value.ToString());
+            openApi.SetRealReg(DISPALY_NUM, string.Join(";", codes), "10;11;12", "1");
+        }
+        #endregion
+
+        #region 설정 저장
+        private void saveConfig()
+        {
+            var config = new Newtonsoft.Json.Linq.JObject
+            {
+                ["optionBuy"] = optionBuyComboBox.Text,
+                ["buyHoga"] = buyHogaNumericUpDown.Value,
+                ["optionSell"] = optionSellComboBox.Text,
+                ["sellHoga"] = sellHogaNumericUpDown.Value,
+                ["maxBuyCount"] = maxBuyCountNumericUpDown.Value,
+                ["delaySell"] = delaySellCheckBox.Checked,
+                ["delaySellMinutes"] = delaySellNumericUpDown.Value,
+                ["timeSell"] = timeSellCheckBox.Checked,
+                ["timeSellMinutes"] = timeSellNumericUpDown.Value,
+                ["reBuy"] = reBuyCheckBox.Checked,
+            };
+            CommonFunction.WriteFile(Constants.CONFIG_FILE_PATH, config.ToString());
+            CommonFunction.WriteMessage(this.messagTextBox, "설정을 저장하였습니다.");
+        }
+
+        /// <summary>Without a saved file each price type starts at its first item.</summary>
+        private void loadConfig()
+        {
+            optionBuyComboBox.SelectedIndex = 0;
+            optionSellComboBox.SelectedIndex = 0;
+            string content = CommonFunction.ReadFile(Constants.CONFIG_FILE_PATH);
+            if (string.IsNullOrEmpty(content)) return;
+
+            var config = Newtonsoft.Json.Linq.JObject.Parse(content);
+            optionBuyComboBox.SelectedItem = (string)config["optionBuy"];
+            buyHogaNumericUpDown.Value = (decimal)config["buyHoga"];
+            optionSellComboBox.SelectedItem = (string)config["optionSell"];
+            sellHogaNumericUpDown.Value = (decimal)config["sellHoga"];
+            maxBuyCountNumericUpDown.Value = (decimal)config["maxBuyCount"];
+            delaySellCheckBox.Checked = (bool)config["delaySell"];
+            delaySellNumericUpDown.Value = (decimal)config["delaySellMinutes"];
+            timeSellCheckBox.Checked = (bool)config["timeSell"];
+            timeSellNumericUpDown.Value = (decimal)config["timeSellMinutes"];
+            reBuyCheckBox.Checked = (bool)config["reBuy"];
+        }
+        #endregion
+
         #region 매도 주문
         /// <summary>
         /// Sends a sell order for nQty shares and returns the order call's code. A non-positive
@@ -201,8 +491,7 @@ namespace LannoNix
             amountLabel2.Text = String.Format("{0:N0}", KV.L(accountResult.tot_evlt_amt));
             amountLabel3.Text = String.Format("{0:N0}", KV.L(accountResult.tot_evlt_pl));
             amountLabel4.Text = String.Format("{0:N0}", KV.L(accountResult.prsm_dpst_aset_amt));
-            // The total return rate is shown divided by 100.
-            amountLabel5.Text = String.Format("{0:F2}", KV.D(accountResult.tot_prft_rt) / 100);
+            amountLabel5.Text = String.Format("{0:F2}", KV.D(accountResult.tot_prft_rt));
 
             //종목 정보 리스트
             this.stockDataGridView.Rows.Clear();

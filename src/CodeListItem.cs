@@ -1,0 +1,8 @@
+namespace LannoNix
+{
+    public class CodeListItem
+    {
+        public string Code { get; set; }
+        public string Name { get; set; }
+    }
+}
