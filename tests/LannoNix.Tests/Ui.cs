@@ -58,7 +58,7 @@ namespace LannoNix.Tests
             var until = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
-                if (DateTime.Now > until) Assert.True(false, "timed out waiting for " + what + "\n" + Text("messagTextBox"));
+                if (DateTime.Now > until) Assert.Fail("timed out waiting for " + what + "\n" + Text("messagTextBox"));
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
