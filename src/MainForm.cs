@@ -163,12 +163,7 @@ namespace LannoNix
             {
                 CommonFunction.WriteMessage(this.messagTextBox, "[주문체결통보][" + data.OrderStatus + "][" + data.StockCode + "][" + data.StockName + "] 주문번호:" + data.OrderNo
                     + " 주문수량:" + data.OrderQty + " 미체결:" + data.RemainQty + " 체결가:" + data.FillPrice + " 체결량:" + data.FillQty);
-                if (KV.I(data.FillQty) > 0)
-                {
-                    this.requestAccount();
-                    this.requestAccount2();
-                    this.requestAccount3();
-                }
+                if (KV.I(data.FillQty) > 0) requestAccount_Click(this, EventArgs.Empty);
             }));
         }
         #endregion
