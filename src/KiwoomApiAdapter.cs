@@ -42,6 +42,7 @@ namespace LannoNix
         // WS.OnDisconnected → Adapter.StartReconnectLoopAsync() 한 곳에서만 처리.
         // 중복 재연결 방지를 위해 _reconnecting 플래그로 1개만 실행.
         private bool _reconnecting;   // 재연결 중복 방지
+        private readonly object _reconnectLock = new object();
         // 자동 재연결 활성화 플래그 — 자동매매 시작 시 true, 정지 시 false
         private volatile bool _autoReconnect;
 
@@ -390,11 +391,13 @@ public KiwoomRestService Rest => _rest;
         {
             // 자동 재연결이 꺼진 상태(수동 종료)에서는 절대 자동으로 연결하지 않음.
             if (!_autoReconnect) return;
-            // The flag is checked and then set without a lock, so two disconnect events raised at
-            // the same moment on different threads can both get past the check; a single event
-            // thread runs one loop.
-            if (_reconnecting) return; // 중복 재연결 방지
-            _reconnecting = true;
+            // The flag is checked and set under a lock shared with the token renewal, so of two
+            // starts at the same moment on different threads only one gets past.
+            lock (_reconnectLock)
+            {
+                if (_reconnecting) return; // 중복 재연결 방지
+                _reconnecting = true;
+            }
 
             try
             {
@@ -536,7 +539,11 @@ if (!string.IsNullOrEmpty(_rest.AppKey) && !string.IsNullOrEmpty(_rest.SecretKey
                 // The token-refresh path sets the same flag as the reconnect loop, so a disconnect
                 // raised by _ws.Disconnect() below returns early from StartReconnectLoopAsync
                 // instead of starting a second connection.
-                _reconnecting = true;
+                lock (_reconnectLock)
+                {
+                    if (_reconnecting) return;
+                    _reconnecting = true;
+                }
                 try
                 {
                     // 1) 토큰 갱신 (AppKey/SecretKey로 재발급)
@@ -563,6 +570,10 @@ if (!string.IsNullOrEmpty(_rest.AppKey) && !string.IsNullOrEmpty(_rest.SecretKey
                             sScrNo = "", sRQName = "WebSocket", sTrCode = "오류",
                             sMsg = "토큰 사전 갱신 후 WS 재연결 실패"
                         }));
+                        // The old socket was closed on purpose and raised no disconnect, and the
+                        // renewed token stops later checks, so the reconnect loop takes over here.
+                        _reconnecting = false;
+                        await StartReconnectLoopAsync("토큰 사전 갱신 후 WS 재연결 실패");
                         return;
                     }
 

@@ -104,6 +104,9 @@ namespace LannoNix
                 if (!_isLoggedIn)
                 {
                     NotifyStatus(false, true, "WebSocket LOGIN 응답 타임아웃 (10초) — 연결 실패");
+                    // Closes the socket and ends its receive loop, which reads the fields that the
+                    // next connect replaces.
+                    Disconnect();
                     return false;
                 }
 
@@ -347,15 +350,21 @@ namespace LannoNix
             if (!IsConnected) return;
             var bytes = Encoding.UTF8.GetBytes(msg.ToString(Newtonsoft.Json.Formatting.None));
             // The send uses CancellationToken.None, so Disconnect's token does not interrupt a
-            // send already in progress.
-            await _ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+            // send already in progress. One send at a time: the socket allows no overlap.
+            await _sendLock.WaitAsync();
+            try { await _ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None); }
+            finally { _sendLock.Release(); }
         }
+        private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
 
         // ── 수신 루프 ─────────────────────────────────────────────────────────
         private async Task ReceiveLoop()
         {
             var buffer = new byte[65536];   // 64KB
             var sb = new StringBuilder();
+            // Keeps a character split across two chunks until its last bytes arrive.
+            var decoder = Encoding.UTF8.GetDecoder();
+            var chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
             string exitReason = null;       // 루프 종료 사유 (로그·UI 통지용)
 
             while (_ws.State == WebSocketState.Open && !_cts.IsCancellationRequested)
@@ -369,7 +378,7 @@ namespace LannoNix
                     do
                     {
                         result = await _ws.ReceiveAsync(new ArraySegment<byte>(buffer), _cts.Token);
-                        sb.Append(Encoding.UTF8.GetString(buffer, 0, result.Count));
+                        sb.Append(chars, 0, decoder.GetChars(buffer, 0, result.Count, chars, 0, result.EndOfMessage));
                     } while (!result.EndOfMessage);
 
                     // 메시지 수신 → 워치독 타이머 리셋

@@ -472,14 +472,15 @@ namespace LannoNix
                 return;
             }
 
+            String account = accountLabel.Text;
+
             // ── REST API ────────────────────────────────────────────
             var accountResult = await openApi.Rest.GetAccountBalance(accountLabel.Text);
-            // A null result leaves the grid and labels as they were.
-            if (accountResult == null)        // 오류 또는 HTTP 실패
+            // A null result, or one that comes back after another account was chosen, leaves the
+            // grid and labels as they were: that account's own query fills them.
+            if (accountResult == null || account != accountLabel.Text)        // 오류 또는 HTTP 실패
                 return;
             // ───────────────────────────────────────────────────────
-
-            String account = accountLabel.Text;
 
             //수익율= ((현재가 / 평단가) -1) * 100 - 수수료율
             amountLabel1.Text = String.Format("{0:N0}", KV.L(accountResult.tot_pur_amt));
@@ -662,8 +663,9 @@ namespace LannoNix
         {
             if (!Common.isLogin || string.IsNullOrEmpty(accountLabel.Text)) return;
 
+            String account = accountLabel.Text;
             var unfilledResult = await openApi.Rest.GetUnfilledOrders(accountLabel.Text);
-            if (unfilledResult == null) return;
+            if (unfilledResult == null || account != accountLabel.Text) return;
 
             this.outstandingDataGridView.Rows.Clear();
             var items = unfilledResult.oso ?? new System.Collections.Generic.List<UnfilledOrderItem>();
@@ -696,7 +698,7 @@ namespace LannoNix
             String account = accountLabel.Text;
 
             var dailyResult = await openApi.Rest.GetTodayRealizedProfit(account);
-            if (dailyResult == null) return;
+            if (dailyResult == null || account != accountLabel.Text) return;
 
             var items = dailyResult.tdy_rlzt_pl_dtl ?? new System.Collections.Generic.List<DailyPnlItem>();
             this.dayDataGridView.Rows.Clear();
