@@ -35,7 +35,7 @@ namespace LannoNix
             this.secretKeyTextBox = new System.Windows.Forms.TextBox();
             this.loginButton = new System.Windows.Forms.Button();
             this.accountTitleLabel = new System.Windows.Forms.Label();
-            this.accountLabel = new System.Windows.Forms.ComboBox();
+            this.accountComboBox = new System.Windows.Forms.ComboBox();
             this.requestAccountButton = new System.Windows.Forms.Button();
             this.saveButton = new System.Windows.Forms.Button();
             this.buyConditionTitleLabel = new System.Windows.Forms.Label();
@@ -191,15 +191,15 @@ namespace LannoNix
             this.accountTitleLabel.TabIndex = 5;
             this.accountTitleLabel.Text = "계좌번호";
             // 
-            // accountLabel
+            // accountComboBox
             // 
-            this.accountLabel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.accountLabel.FormattingEnabled = true;
-            this.accountLabel.Location = new System.Drawing.Point(800, 12);
-            this.accountLabel.Name = "accountLabel";
-            this.accountLabel.Size = new System.Drawing.Size(140, 23);
-            this.accountLabel.TabIndex = 6;
-            this.accountLabel.SelectedIndexChanged += new System.EventHandler(this.account_SelectionChanged);
+            this.accountComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.accountComboBox.FormattingEnabled = true;
+            this.accountComboBox.Location = new System.Drawing.Point(800, 12);
+            this.accountComboBox.Name = "accountComboBox";
+            this.accountComboBox.Size = new System.Drawing.Size(140, 23);
+            this.accountComboBox.TabIndex = 6;
+            this.accountComboBox.SelectedIndexChanged += new System.EventHandler(this.account_SelectionChanged);
             // 
             // requestAccountButton
             // 
@@ -1072,7 +1072,7 @@ namespace LannoNix
             this.Controls.Add(this.buyConditionTitleLabel);
             this.Controls.Add(this.saveButton);
             this.Controls.Add(this.requestAccountButton);
-            this.Controls.Add(this.accountLabel);
+            this.Controls.Add(this.accountComboBox);
             this.Controls.Add(this.accountTitleLabel);
             this.Controls.Add(this.loginButton);
             this.Controls.Add(this.secretKeyTextBox);
@@ -1106,7 +1106,7 @@ namespace LannoNix
         private System.Windows.Forms.TextBox secretKeyTextBox;
         private System.Windows.Forms.Button loginButton;
         private System.Windows.Forms.Label accountTitleLabel;
-        private System.Windows.Forms.ComboBox accountLabel;
+        private System.Windows.Forms.ComboBox accountComboBox;
         private System.Windows.Forms.Button requestAccountButton;
         private System.Windows.Forms.Button saveButton;
         private System.Windows.Forms.Label buyConditionTitleLabel;

@@ -83,10 +83,10 @@ namespace LannoNix
             Common.isLogin = true;
             CommonFunction.WriteMessage(this.messagTextBox, "키움 로그인 성공");
 
-            accountLabel.Items.Clear();
+            accountComboBox.Items.Clear();
             foreach (string acc in openApi.GetLoginInfo("ACCLIST").Split(';'))
-                if (!string.IsNullOrEmpty(acc.Trim())) accountLabel.Items.Add(acc.Trim());
-            if (accountLabel.Items.Count > 0) accountLabel.SelectedIndex = 0;
+                if (!string.IsNullOrEmpty(acc.Trim())) accountComboBox.Items.Add(acc.Trim());
+            if (accountComboBox.Items.Count > 0) accountComboBox.SelectedIndex = 0;
 
             openApi.GetConditionLoad();
         }
@@ -132,7 +132,7 @@ namespace LannoNix
             string orderNo = outstandingDataGridView["미체결_주문번호", e.RowIndex].Value.ToString();
             string code = outstandingDataGridView["미체결_종목코드", e.RowIndex].Value.ToString();
             int qty = ToInt(outstandingDataGridView["미체결_미체결수량", e.RowIndex].Value);
-            openApi.SendOrder("주문취소", DISPALY_NUM, accountLabel.Text, 3, code, qty, 0, "00", orderNo);
+            openApi.SendOrder("주문취소", DISPALY_NUM, accountComboBox.Text, 3, code, qty, 0, "00", orderNo);
         }
         #endregion
 
@@ -308,7 +308,7 @@ namespace LannoNix
 
             int retCode = 0;
 
-            string account = accountLabel.Text;
+            string account = accountComboBox.Text;
             int callPrice = nowPrice;
             // The first two characters of the combo text are the price-type code passed to
             // SendOrder. "03" and "00" change the price; any other code sends nowPrice unchanged.
@@ -366,7 +366,7 @@ namespace LannoNix
 
             int retCode = 0;
 
-            string account = accountLabel.Text;
+            string account = accountComboBox.Text;
             int callPrice = nowPrice;
             string hogaType = this.optionBuyComboBox.Text.Substring(0, 2) as string;
             if (nQty > 0)
@@ -463,7 +463,7 @@ namespace LannoNix
                 return;
             }
 
-            if (string.IsNullOrEmpty(accountLabel.Text))
+            if (string.IsNullOrEmpty(accountComboBox.Text))
             {
                 using (var messageBox = new CenterWinDialog(this))
                 {
@@ -472,13 +472,13 @@ namespace LannoNix
                 return;
             }
 
-            String account = accountLabel.Text;
+            String account = accountComboBox.Text;
 
             // ── REST API ────────────────────────────────────────────
-            var accountResult = await openApi.Rest.GetAccountBalance(accountLabel.Text);
+            var accountResult = await openApi.Rest.GetAccountBalance(accountComboBox.Text);
             // A null result, or one that comes back after another account was chosen, leaves the
             // grid and labels as they were: that account's own query fills them.
-            if (accountResult == null || account != accountLabel.Text)        // 오류 또는 HTTP 실패
+            if (accountResult == null || account != accountComboBox.Text)        // 오류 또는 HTTP 실패
                 return;
             // ───────────────────────────────────────────────────────
 
@@ -661,11 +661,11 @@ namespace LannoNix
         /// </summary>
         private async Task requestAccount2()
         {
-            if (!Common.isLogin || string.IsNullOrEmpty(accountLabel.Text)) return;
+            if (!Common.isLogin || string.IsNullOrEmpty(accountComboBox.Text)) return;
 
-            String account = accountLabel.Text;
-            var unfilledResult = await openApi.Rest.GetUnfilledOrders(accountLabel.Text);
-            if (unfilledResult == null || account != accountLabel.Text) return;
+            String account = accountComboBox.Text;
+            var unfilledResult = await openApi.Rest.GetUnfilledOrders(accountComboBox.Text);
+            if (unfilledResult == null || account != accountComboBox.Text) return;
 
             this.outstandingDataGridView.Rows.Clear();
             var items = unfilledResult.oso ?? new System.Collections.Generic.List<UnfilledOrderItem>();
@@ -693,12 +693,12 @@ namespace LannoNix
         /// </summary>
         private async Task requestAccount3()
         {
-            if (!Common.isLogin || string.IsNullOrEmpty(accountLabel.Text)) return;
+            if (!Common.isLogin || string.IsNullOrEmpty(accountComboBox.Text)) return;
 
-            String account = accountLabel.Text;
+            String account = accountComboBox.Text;
 
             var dailyResult = await openApi.Rest.GetTodayRealizedProfit(account);
-            if (dailyResult == null || account != accountLabel.Text) return;
+            if (dailyResult == null || account != accountComboBox.Text) return;
 
             var items = dailyResult.tdy_rlzt_pl_dtl ?? new System.Collections.Generic.List<DailyPnlItem>();
             this.dayDataGridView.Rows.Clear();
@@ -734,7 +734,7 @@ namespace LannoNix
         private void saveOrder()
         {
             Console.WriteLine("[saveOrder][START]");
-            string account = accountLabel.Text;
+            string account = accountComboBox.Text;
             for (int i = Common.orderList.Count - 1; i >= 0; i--)
             {
                 OrderModel item = Common.orderList[i] as OrderModel;

@@ -17,7 +17,7 @@ namespace LannoNix.Tests
             Login("demo-appkey", "demo-secret");
 
             Assert.True(Common.isLogin);
-            Assert.Equal("5010000001", Text("accountLabel"));
+            Assert.Equal("5010000001", Text("accountComboBox"));
             Assert.Equal(new[] { "1^저가돌파", "2^거래량급증", "3^우량주", "4^빈조건" }, Get<ComboBox>("buyConditionComboBox").Items.Cast<string>());
 
             WaitFor(() => Grid("outstandingDataGridView").RowCount == 1 && Grid("dayDataGridView").RowCount == 1, "open orders and realized lines");
@@ -42,7 +42,7 @@ namespace LannoNix.Tests
 
             WaitFor(() => Text("messagTextBox").Contains("[로그인 실패][3]"), "the failure");
             Assert.Contains("자격 증명 오류", Text("messagTextBox"));
-            Assert.Equal(0, Get<ComboBox>("accountLabel").Items.Count);
+            Assert.Equal(0, Get<ComboBox>("accountComboBox").Items.Count);
         }
 
         [Fact]
