@@ -336,8 +336,8 @@ namespace LannoNix
                     {
                         if (stockDataGridView["잔고_종목코드", j].Value.ToString().Equals(stockCode))
                         {
-                            int gaeng = ToInt(stockDataGridView["잔고_가능수량", j].Value);
-                            stockDataGridView["잔고_가능수량", j].Value = String.Format("{0:N0}", gaeng - nQty);
+                            int 가능수량 = ToInt(stockDataGridView["잔고_가능수량", j].Value);
+                            stockDataGridView["잔고_가능수량", j].Value = String.Format("{0:N0}", 가능수량 - nQty);
                             break;
                         }
                     }
@@ -435,8 +435,8 @@ namespace LannoNix
         public void account_SelectionChanged(object sender, EventArgs e)
         {
             this.requestAccount();
-            this.requestAccount2();
-            this.requestAccount3();
+            this.requestUnfilledOrders();
+            this.requestTodayRealizedProfit();
         }
         #endregion
 
@@ -444,8 +444,8 @@ namespace LannoNix
         private void requestAccount_Click(object sender, EventArgs e)
         {
             this.requestAccount();
-            this.requestAccount2();
-            this.requestAccount3();
+            this.requestUnfilledOrders();
+            this.requestTodayRealizedProfit();
         }
 
         /// <summary>
@@ -515,7 +515,7 @@ namespace LannoNix
 
                 string 종목번호 = KV.Code(item.stk_cd);
                 string 종목명 = (item.stk_nm ?? "").Trim();
-                int 당일_실현_손익 = KV.I(item.evltv_prft);
+                int 평가손익 = KV.I(item.evltv_prft);
                 int 매입가 = KV.I(item.pur_pric);
                 int 현재가 = KV.I(item.cur_prc);
                 // Return after a fixed 0.22 point cost deduction. For example, buying at 10,000
@@ -588,51 +588,51 @@ namespace LannoNix
                 }
 
                 // The row count taken before Add is the index of the new row.
-                int n1 = this.stockDataGridView.Rows.Count;
+                int rowIndex = this.stockDataGridView.Rows.Count;
                 this.stockDataGridView.Rows.Add();
-                stockDataGridView["잔고_구분", n1].Value = 구분;
-                stockDataGridView["잔고_종목명", n1].Value = 종목명;
-                stockDataGridView["잔고_수익률", n1].Value = String.Format("{0:F2}", 수익율);
-                stockDataGridView["잔고_목표수익율", n1].Value = 목표수익율;
-                stockDataGridView["잔고_스탑기준율", n1].Value = 스탑기준율;
-                stockDataGridView["잔고_목표수익율손실", n1].Value = item_목표수익율손실;
-                stockDataGridView["잔고_스탑기준율손실", n1].Value = item_스탑기준율손실;
-                stockDataGridView["잔고_현재가", n1].Value = String.Format("{0:N0}", 현재가);
-                stockDataGridView["잔고_매입가", n1].Value = String.Format("{0:N0}", 매입가);
-                stockDataGridView["잔고_보유수량", n1].Value = String.Format("{0:N0}", 보유수량);
-                stockDataGridView["잔고_가능수량", n1].Value = String.Format("{0:N0}", 가능수량);
-                stockDataGridView["잔고_종목코드", n1].Value = 종목번호;
-                stockDataGridView["잔고_평가손익", n1].Value = String.Format("{0:N0}", 당일_실현_손익);
-                stockDataGridView["잔고_매도", n1].Value = "전체매도";
-                stockDataGridView["잔고_절반매도", n1].Value = "절반매도";
-                stockDataGridView["잔고_평가금액", n1].Value = String.Format("{0:N0}", 평가금액);
-                stockDataGridView["잔고_매입금액", n1].Value = String.Format("{0:N0}", 매입금액);
-                stockDataGridView["잔고_수수료합", n1].Value = String.Format("{0:N0}", 수수료합);
-                stockDataGridView["잔고_세금", n1].Value = String.Format("{0:N0}", 세금);
-                stockDataGridView["잔고_매도보류", n1].Value = 매도보류;
-                stockDataGridView["잔고_강제청산", n1].Value = 강제청산;
-                stockDataGridView["잔고_매도제외", n1].Value = 매도제외;
-                stockDataGridView["잔고_트레이딩뷰매수횟수", n1].Value = item_트레이딩뷰매수횟수;
-                stockDataGridView["잔고_분할매도횟수", n1].Value = item_분할매도횟수;
-                stockDataGridView["잔고_분할매수횟수이익", n1].Value = item_분할매수횟수이익;
-                stockDataGridView["잔고_분할매도횟수손실", n1].Value = item_분할매도횟수손실;
-                stockDataGridView["잔고_분할매수횟수", n1].Value = 분할매수횟수;
+                stockDataGridView["잔고_구분", rowIndex].Value = 구분;
+                stockDataGridView["잔고_종목명", rowIndex].Value = 종목명;
+                stockDataGridView["잔고_수익률", rowIndex].Value = String.Format("{0:F2}", 수익율);
+                stockDataGridView["잔고_목표수익율", rowIndex].Value = 목표수익율;
+                stockDataGridView["잔고_스탑기준율", rowIndex].Value = 스탑기준율;
+                stockDataGridView["잔고_목표수익율손실", rowIndex].Value = item_목표수익율손실;
+                stockDataGridView["잔고_스탑기준율손실", rowIndex].Value = item_스탑기준율손실;
+                stockDataGridView["잔고_현재가", rowIndex].Value = String.Format("{0:N0}", 현재가);
+                stockDataGridView["잔고_매입가", rowIndex].Value = String.Format("{0:N0}", 매입가);
+                stockDataGridView["잔고_보유수량", rowIndex].Value = String.Format("{0:N0}", 보유수량);
+                stockDataGridView["잔고_가능수량", rowIndex].Value = String.Format("{0:N0}", 가능수량);
+                stockDataGridView["잔고_종목코드", rowIndex].Value = 종목번호;
+                stockDataGridView["잔고_평가손익", rowIndex].Value = String.Format("{0:N0}", 평가손익);
+                stockDataGridView["잔고_매도", rowIndex].Value = "전체매도";
+                stockDataGridView["잔고_절반매도", rowIndex].Value = "절반매도";
+                stockDataGridView["잔고_평가금액", rowIndex].Value = String.Format("{0:N0}", 평가금액);
+                stockDataGridView["잔고_매입금액", rowIndex].Value = String.Format("{0:N0}", 매입금액);
+                stockDataGridView["잔고_수수료합", rowIndex].Value = String.Format("{0:N0}", 수수료합);
+                stockDataGridView["잔고_세금", rowIndex].Value = String.Format("{0:N0}", 세금);
+                stockDataGridView["잔고_매도보류", rowIndex].Value = 매도보류;
+                stockDataGridView["잔고_강제청산", rowIndex].Value = 강제청산;
+                stockDataGridView["잔고_매도제외", rowIndex].Value = 매도제외;
+                stockDataGridView["잔고_트레이딩뷰매수횟수", rowIndex].Value = item_트레이딩뷰매수횟수;
+                stockDataGridView["잔고_분할매도횟수", rowIndex].Value = item_분할매도횟수;
+                stockDataGridView["잔고_분할매수횟수이익", rowIndex].Value = item_분할매수횟수이익;
+                stockDataGridView["잔고_분할매도횟수손실", rowIndex].Value = item_분할매도횟수손실;
+                stockDataGridView["잔고_분할매수횟수", rowIndex].Value = 분할매수횟수;
 
                 // Gains are shown in red and losses in blue. Zero keeps the default color.
-                if (당일_실현_손익 > 0) stockDataGridView["잔고_평가손익", n1].Style.ForeColor = Color.Red;
-                else if (당일_실현_손익 < 0) stockDataGridView["잔고_평가손익", n1].Style.ForeColor = Color.Blue;
-                if (수익율 > 0) stockDataGridView["잔고_수익률", n1].Style.ForeColor = Color.Red;
-                else if (수익율 < 0) stockDataGridView["잔고_수익률", n1].Style.ForeColor = Color.Blue;
+                if (평가손익 > 0) stockDataGridView["잔고_평가손익", rowIndex].Style.ForeColor = Color.Red;
+                else if (평가손익 < 0) stockDataGridView["잔고_평가손익", rowIndex].Style.ForeColor = Color.Blue;
+                if (수익율 > 0) stockDataGridView["잔고_수익률", rowIndex].Style.ForeColor = Color.Red;
+                else if (수익율 < 0) stockDataGridView["잔고_수익률", rowIndex].Style.ForeColor = Color.Blue;
 
                 // The background color marks the strategy type. Any other type is white.
                 if (구분.Equals("트레일링"))
-                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.LightGray;
+                    stockDataGridView["잔고_구분", rowIndex].Style.BackColor = Color.LightGray;
                 else if (구분.Equals("분할매수"))
-                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.Yellow;
+                    stockDataGridView["잔고_구분", rowIndex].Style.BackColor = Color.Yellow;
                 else if (구분.Equals("분할익절") || 구분.Equals("분할손절"))
-                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.Aqua;
+                    stockDataGridView["잔고_구분", rowIndex].Style.BackColor = Color.Aqua;
                 else
-                    stockDataGridView["잔고_구분", n1].Style.BackColor = Color.White;
+                    stockDataGridView["잔고_구분", rowIndex].Style.BackColor = Color.White;
 
                 // A stock that is now held drops one matching entry from each pending list,
                 // searching from the end.
@@ -659,7 +659,7 @@ namespace LannoNix
         /// <summary>
         /// Rebuilds the open-order grid. Row i matches order i because the grid is cleared first.
         /// </summary>
-        private async Task requestAccount2()
+        private async Task requestUnfilledOrders()
         {
             if (!Common.isLogin || string.IsNullOrEmpty(accountComboBox.Text)) return;
 
@@ -691,7 +691,7 @@ namespace LannoNix
         /// Rebuilds today's realized-profit grid. The total label is updated only when a total is
         /// returned.
         /// </summary>
-        private async Task requestAccount3()
+        private async Task requestTodayRealizedProfit()
         {
             if (!Common.isLogin || string.IsNullOrEmpty(accountComboBox.Text)) return;
 
