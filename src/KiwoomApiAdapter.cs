@@ -38,7 +38,7 @@ namespace LannoNix
         private readonly KiwoomRestService _rest = new KiwoomRestService();
         private readonly KiwoomWebSocketService _ws = new KiwoomWebSocketService();
 
-        // ── 단일화: WS 재연결은 Adapter가 전담 ─────
+        // ── WS 재연결은 Adapter가 전담 ─────
         // WS.OnDisconnected → Adapter.StartReconnectLoopAsync() 한 곳에서만 처리.
         // 중복 재연결 방지를 위해 _reconnecting 플래그로 1개만 실행.
         private bool _reconnecting;   // 재연결 중복 방지
@@ -81,7 +81,7 @@ namespace LannoNix
 
         public KiwoomApiAdapter()
         {
-             // WebSocket 이벤트를 UI 이벤트로 포워딩 (실패해도 안전하게)
+            // WebSocket 이벤트를 UI 이벤트로 포워딩 (실패해도 안전하게)
             _ws.OnReceiveRealCondition += (s, e) => FireOnUI(() => OnReceiveRealCondition?.Invoke(this, e));
             _ws.OnReceiveConditionList += (s, nameList) =>
             {
@@ -103,12 +103,12 @@ namespace LannoNix
                     sMsg = e.Message
                 }));
             };
-            // WS 한 진실: 모든 WS 끊김은 OnDisconnected 발행. UI·상태는 Adapter.StartReconnectLoopAsync()에서만 갱신.
+            // 모든 WS 끊김은 OnDisconnected 발행. UI·상태는 Adapter.StartReconnectLoopAsync()에서만 갱신.
             _ws.OnDisconnected += (s, reason) =>
             {
                 // The task is discarded, so its result is not awaited here; exceptions inside the
-                // per-attempt try are logged through db, and the rest of the loop body only
-                // returns.
+                // per-attempt try are logged through NotifyWsStatus, and the rest of the loop body
+                // only returns.
                 _ = StartReconnectLoopAsync(reason); // 비동기 재연결 (백그라운드)
             };
         }
@@ -186,8 +186,6 @@ namespace LannoNix
             return 1;
         }
 
-        // _conditionVerReceived, _conditionNameList는 클래스 상단에 선언됨
-
         private async Task LoadConditionsAsync()
         {
             // Reset before the request so that an earlier list does not end the wait at once.
@@ -264,9 +262,9 @@ namespace LannoNix
         }
 
         /// <summary>
-/// 키움 REST API 직접 접근이 필요한 경우 사용.
-/// </summary>
-public KiwoomRestService Rest => _rest;
+        /// 키움 REST API 직접 접근이 필요한 경우 사용.
+        /// </summary>
+        public KiwoomRestService Rest => _rest;
 
         /// <summary>
         /// Always returns 0 before the order is sent; success or failure arrives later as
@@ -409,12 +407,12 @@ public KiwoomRestService Rest => _rest;
                         $"현재 운영시간({ACTIVE_HOUR_START}:00 ~ {ACTIVE_HOUR_END}:00) 외라서\n" +
                         "자동 재연결을 진행하지 않습니다.\n\n" +
                         "다시 사용하시려면 [키움 로그인] 버튼을 눌러 재로그인 해주세요.";
-                    db("끊김", $"운영시간 외({ACTIVE_HOUR_START}~{ACTIVE_HOUR_END}시) — 자동 재연결 안 함");
+                    NotifyWsStatus("끊김", $"운영시간 외({ACTIVE_HOUR_START}~{ACTIVE_HOUR_END}시) — 자동 재연결 안 함");
                     ShowDisconnectWarning("WebSocket 연결 끊김 (운영시간 외)", outMsg);
                     return;
                 }
 
-                db("재연결", $"자동 재연결 시작 — 사유: {reason}");
+                NotifyWsStatus("재연결", $"자동 재연결 시작 — 사유: {reason}");
                 int[] delaysSec = { 3, 5, 10, 20, 30, 60 };
                 int attempt = 0;
                 while (true)
@@ -422,7 +420,7 @@ public KiwoomRestService Rest => _rest;
                     // 안내 창이 떠있는 동안 사용자가 OFF하면 루프 중단
                     if (!_autoReconnect)
                     {
-                        db("끊김", "자동매매 중지 상태 — 재연결 루프 중단");
+                        NotifyWsStatus("끊김", "자동매매 중지 상태 — 재연결 루프 중단");
                         return;
                     }
                     if (!IsWithinActiveHours())
@@ -430,7 +428,7 @@ public KiwoomRestService Rest => _rest;
                         // 운영시간 종료 시 중단 — 재로그인 안내
                         string outMsg = "재연결 시도 중 운영시간이 종료되어 중단합니다.\n\n" +
                             "다시 사용하시려면 [키움 로그인] 버튼을 눌러 재로그인 해주세요.";
-                        db("끊김", "운영시간 종료 — 재연결 루프 중단");
+                        NotifyWsStatus("끊김", "운영시간 종료 — 재연결 루프 중단");
                         ShowDisconnectWarning("WebSocket 재연결 중단 (운영시간 외)", outMsg);
                         return;
                     }
@@ -439,40 +437,41 @@ public KiwoomRestService Rest => _rest;
                     // and is logged as #1; from the sixth try on the index stays at 5, so every
                     // later wait is 60s and the loop never gives up on its own.
                     int delay = delaysSec[Math.Min(attempt++, delaysSec.Length - 1)];
-                    db("재연결", $"시도 #{attempt} — {delay}초 대기");
+                    NotifyWsStatus("재연결", $"시도 #{attempt} — {delay}초 대기");
                     
                     await Task.Delay(delay * 1000);
 
                     try
                     {
                         // 저장된 키가 있으면 토큰 새로 발급
-if (!string.IsNullOrEmpty(_rest.AppKey) && !string.IsNullOrEmpty(_rest.SecretKey))
-    {
-        string loginErr = await _rest.Login(_rest.AppKey, _rest.SecretKey);
-        if (loginErr != null)
-        {
-            db("오류", $"재연결 시도 #{attempt} 토큰 갱신 실패: {loginErr}");
-            // Skips the WebSocket attempt with a stale token; continue goes back to the loop top,
-            // so the hours and auto-reconnect checks run again before the next, longer wait.
-            continue;
-        }
-    }
-// ws.ConnectAsync는 접속허용(LOGIN) 성공까지 대기하며 실패 시 false
+                        if (!string.IsNullOrEmpty(_rest.AppKey) && !string.IsNullOrEmpty(_rest.SecretKey))
+                        {
+                            string loginErr = await _rest.Login(_rest.AppKey, _rest.SecretKey);
+                            if (loginErr != null)
+                            {
+                                NotifyWsStatus("오류", $"재연결 시도 #{attempt} 토큰 갱신 실패: {loginErr}");
+                                // Skips the WebSocket attempt with a stale token; continue goes back to
+                                // the loop top, so the hours and auto-reconnect checks run again
+                                // before the next, longer wait.
+                                continue;
+                            }
+                        }
+                        // ws.ConnectAsync는 접속허용(LOGIN) 성공까지 대기하며 실패 시 false
                         if (!await _ws.ConnectAsync(_rest.AccessToken))
                         {
-                            db("오류", $"재연결 시도 #{attempt} WebSocket 연결 실패");
+                            NotifyWsStatus("오류", $"재연결 시도 #{attempt} WebSocket 연결 실패");
                             continue;
                         }
 
                         // WS 세션이 끊겼으므로 재연결 후 전체 구독 복원
                         await _ws.ResubscribeAllAsync();
 
-                        db("연결", $"자동 재연결 성공 (#{attempt})");
+                        NotifyWsStatus("연결", $"자동 재연결 성공 (#{attempt})");
                         return; // 성공 — 재연결 루프 종료
                     }
                     catch (Exception ex)
                     {
-                        db("오류", $"재연결 시도 #{attempt} 예외: {ex.Message}");
+                        NotifyWsStatus("오류", $"재연결 시도 #{attempt} 예외: {ex.Message}");
                     }
                 }
             }
@@ -602,18 +601,14 @@ if (!string.IsNullOrEmpty(_rest.AppKey) && !string.IsNullOrEmpty(_rest.SecretKey
         public async Task RefreshTokenIfNeeded()
         {
             // 백그라운드 5분 타이머와 별개의 안전망
-            if (await _rest.Login(AppKeyPublic, SecretKeyPublic) == null)
+            if (await _rest.Login(_rest.AppKey, _rest.SecretKey) == null)
             {
                 // _ws 상태 갱신 여부 알려주는 API가 명확치 않아 안전하게 ConnectAsync 시도
                 await _ws.ConnectAsync(_rest.AccessToken);
             }
         }
 
-        // RestService 자격증명 접근자 (private 필드 우회)
-        private string AppKeyPublic => _rest.AppKey;
-        private string SecretKeyPublic => _rest.SecretKey;
-
-        private void db(string trCode, string msg)
+        private void NotifyWsStatus(string trCode, string msg)
         {
             FireOnUI(() => OnReceiveMsg?.Invoke(this, new KiwoomReceiveMsgArgs
             {
