@@ -120,10 +120,10 @@ namespace LannoNix
                 var error = await _rest.Login(appKey, secretKey);
                 if (error != null)
                 {
-                    // Copied into locals so the closure passed to FireOnUI does not read _rest
+                    // Copied into a local so the closure passed to FireOnUI does not read _rest
                     // later, after another Login may have changed LoginReturnCode.
-                    string msg = error; int code = _rest.LoginReturnCode;
-                    FireOnUI(() => OnEventConnect?.Invoke(this, new KiwoomEventConnectArgs { ReturnCode = code, ReturnMsg = msg }));
+                    int code = _rest.LoginReturnCode;
+                    FireOnUI(() => OnEventConnect?.Invoke(this, new KiwoomEventConnectArgs { ReturnCode = code, ReturnMsg = error }));
                     return;
                 }
 
@@ -155,7 +155,7 @@ namespace LannoNix
             }
             catch (Exception ex)
             {
-                { string msg = ex.Message; FireOnUI(() => OnEventConnect?.Invoke(this, new KiwoomEventConnectArgs { ReturnCode = -1, ReturnMsg = msg })); }
+                FireOnUI(() => OnEventConnect?.Invoke(this, new KiwoomEventConnectArgs { ReturnCode = -1, ReturnMsg = ex.Message }));
             }
         }
 
@@ -319,15 +319,13 @@ namespace LannoNix
             // returns 0.
             if (string.IsNullOrEmpty(codeList)) return 0;
 
-            string[] codes = codeList.Split(';');
-            _ws.SubscribeRealPriceList(codes);
+            _ws.SubscribeRealPriceList(codeList.Split(';'));
             return 0;
         }
 
         public string GetMasterCodeName(string stockCode)
         {
-            var raw = KV.Code(stockCode);
-            return _rest.GetCachedCodeName(raw);
+            return _rest.GetCachedCodeName(KV.Code(stockCode));
         }
 
         /// <summary>비동기 버전 — 캐시 미스 시 서버에서 종목명을 조회.</summary>

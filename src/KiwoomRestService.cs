@@ -380,7 +380,7 @@ namespace LannoNix
                 ["stk_cd"]       = stockCode,
                 ["ord_qty"]      = qty.ToString(),
                 ["ord_uv"]       = isMarket ? "" : price.ToString(),  // 시장가는 빈값
-                ["trde_tp"]      = string.IsNullOrEmpty(trdeTp) ? "0" : trdeTp,
+                ["trde_tp"]      = trdeTp,
                 ["cond_uv"]      = ""
             };
 
@@ -409,7 +409,7 @@ namespace LannoNix
                 string returnCode = root["return_code"]?.ToString() ?? "-1";
                 // The code is compared as text, so a numeric 0 and a padded " 0" both count as
                 // success. A missing return_code becomes "-1" and is treated as failure.
-                if (returnCode == "0" || returnCode.Trim() == "0")
+                if (returnCode.Trim() == "0")
                 {
                     string ordNo = root["ord_no"]?.ToString() ?? "";
                     string returnMsg = root["return_msg"]?.ToString() ?? "";
@@ -476,7 +476,7 @@ namespace LannoNix
                     return null;
                 }
                 string returnCode = root["return_code"]?.ToString() ?? "-1";
-                if (returnCode == "0" || returnCode.Trim() == "0")
+                if (returnCode.Trim() == "0")
                 {
                     string returnMsg = root["return_msg"]?.ToString() ?? "";
                     LastReturnMsg  = returnMsg;

@@ -308,11 +308,10 @@ namespace LannoNix
 
             int retCode = 0;
 
-            string account = accountComboBox.Text;
             int callPrice = nowPrice;
             // The first two characters of the combo text are the price-type code passed to
             // SendOrder. "03" and "00" change the price; any other code sends nowPrice unchanged.
-            string hogaType = this.optionSellComboBox.Text.Substring(0, 2) as string;
+            string hogaType = this.optionSellComboBox.Text.Substring(0, 2);
             if (nQty > 0)
             {
                 if ("03".Equals(hogaType)) // 시장가
@@ -326,7 +325,7 @@ namespace LannoNix
                     // up-down, using the stock's tick rules.
                     callPrice = (int)hogaPrice.getHogaPrice(callPrice, (int)sellHogaNumericUpDown.Value, stockCode);
                 }
-                retCode = openApi.SendOrder("매도주문", DISPALY_NUM, account, 2, stockCode, nQty, callPrice, hogaType, "");
+                retCode = openApi.SendOrder("매도주문", DISPALY_NUM, accountComboBox.Text, 2, stockCode, nQty, callPrice, hogaType, "");
                 if (retCode == 0)
                 {
                     // Lowers the sellable quantity in the holdings grid right away, so a later
@@ -366,9 +365,8 @@ namespace LannoNix
 
             int retCode = 0;
 
-            string account = accountComboBox.Text;
             int callPrice = nowPrice;
-            string hogaType = this.optionBuyComboBox.Text.Substring(0, 2) as string;
+            string hogaType = this.optionBuyComboBox.Text.Substring(0, 2);
             if (nQty > 0)
             {
                 if ("03".Equals(hogaType)) // 시장가
@@ -379,7 +377,7 @@ namespace LannoNix
                 {
                     callPrice = (int)hogaPrice.getHogaPrice(callPrice, (int)buyHogaNumericUpDown.Value, stockCode);
                 }
-                retCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 1, stockCode, nQty, callPrice, hogaType, "");
+                retCode = openApi.SendOrder("주식주문", DISPALY_NUM, accountComboBox.Text, 1, stockCode, nQty, callPrice, hogaType, "");
                 if (retCode == 0)
                 {
                     insertAutoDataGridView(orderType, stockCode, itemName, callPrice, nQty);
@@ -389,8 +387,7 @@ namespace LannoNix
                     // Removing before adding keeps a single entry per code in buyItemList, moved
                     // to the end.
                     removeBuyItemList(stockCode, itemName);
-                    ItemInfo data = new ItemInfo(stockCode, itemName);
-                    buyItemList.Add(data);
+                    buyItemList.Add(new ItemInfo(stockCode, itemName));
                 }
                 else
                 {
@@ -414,10 +411,10 @@ namespace LannoNix
             _blinkPhase = !_blinkPhase;
 
             if (Common.isLogin)
-                connectionStatusLabel.Image = _blinkPhase ? (Image)_imgGreenDim : (Image)_imgGreen;
+                connectionStatusLabel.Image = _blinkPhase ? _imgGreenDim : _imgGreen;
 
             if (_mangoState == "connected")
-                mangoStatusLabel.Image = _blinkPhase ? (Image)_imgBlueDim : (Image)_imgBlue;
+                mangoStatusLabel.Image = _blinkPhase ? _imgBlueDim : _imgBlue;
         }
         #endregion
 
@@ -475,7 +472,7 @@ namespace LannoNix
             String account = accountComboBox.Text;
 
             // ── REST API ────────────────────────────────────────────
-            var accountResult = await openApi.Rest.GetAccountBalance(accountComboBox.Text);
+            var accountResult = await openApi.Rest.GetAccountBalance(account);
             // A null result, or one that comes back after another account was chosen, leaves the
             // grid and labels as they were: that account's own query fills them.
             if (accountResult == null || account != accountComboBox.Text)        // 오류 또는 HTTP 실패
@@ -558,7 +555,6 @@ namespace LannoNix
                     분할매수횟수 = tempItem.분할매수횟수;
                     목표수익율 = tempItem.목표수익율;
                     스탑기준율 = tempItem.스탑기준율;
-                    _ = tempItem.매매가능수량;
                     매도보류 = tempItem.매도보류;
                     강제청산 = tempItem.강제청산;
                     매도제외 = tempItem.매도제외;
@@ -664,7 +660,7 @@ namespace LannoNix
             if (!Common.isLogin || string.IsNullOrEmpty(accountComboBox.Text)) return;
 
             String account = accountComboBox.Text;
-            var unfilledResult = await openApi.Rest.GetUnfilledOrders(accountComboBox.Text);
+            var unfilledResult = await openApi.Rest.GetUnfilledOrders(account);
             if (unfilledResult == null || account != accountComboBox.Text) return;
 
             this.outstandingDataGridView.Rows.Clear();
@@ -737,7 +733,7 @@ namespace LannoNix
             string account = accountComboBox.Text;
             for (int i = Common.orderList.Count - 1; i >= 0; i--)
             {
-                OrderModel item = Common.orderList[i] as OrderModel;
+                OrderModel item = Common.orderList[i];
                 if (account.Equals(item.계좌))
                     Common.orderList.RemoveAt(i);
             }
@@ -761,14 +757,11 @@ namespace LannoNix
                 string item_분할매도횟수 = stockDataGridView["잔고_분할매도횟수", i].Value.ToString();
                 string item_목표수익율손실 = stockDataGridView["잔고_목표수익율손실", i].Value.ToString();
                 string item_스탑기준율손실 = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString();
-                OrderModel order_data = new OrderModel(account, 구분, code, 분할매수횟수, 목표수익율, 스탑기준율, str_qty, 매도보류, 강제청산, 매도제외,
-                    item_분할매수횟수이익, item_트레이딩뷰매수횟수, item_분할매도횟수손실, item_분할매도횟수, item_목표수익율손실, item_스탑기준율손실);
-                Common.orderList.Add(order_data);
+                Common.orderList.Add(new OrderModel(account, 구분, code, 분할매수횟수, 목표수익율, 스탑기준율, str_qty, 매도보류, 강제청산, 매도제외,
+                    item_분할매수횟수이익, item_트레이딩뷰매수횟수, item_분할매도횟수손실, item_분할매도횟수, item_목표수익율손실, item_스탑기준율손실));
             }
 
-            string order_file_content = JsonConvert.SerializeObject(Common.orderList);
-
-            CommonFunction.WriteFile(Constants.ORDER_FILE_PATH, order_file_content);
+            CommonFunction.WriteFile(Constants.ORDER_FILE_PATH, JsonConvert.SerializeObject(Common.orderList));
 
             Console.WriteLine("[saveOrder][END]");
         }
