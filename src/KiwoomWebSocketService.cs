@@ -16,7 +16,7 @@ namespace LannoNix
 
         private ClientWebSocket _ws;
         private CancellationTokenSource _cts;
-        private string _approvalKey;
+        private string _accessToken;
         private bool _isLoggedIn;
 
         // ────────────────────────────────────────────────────────────────────
@@ -70,9 +70,9 @@ namespace LannoNix
         public bool IsLoggedIn  => _isLoggedIn;
 
         // ── 연결 ──────────────────────────────────────────────────────────────
-        public async Task<bool> ConnectAsync(string approvalKey)
+        public async Task<bool> ConnectAsync(string accessToken)
         {
-            _approvalKey       = approvalKey;
+            _accessToken       = accessToken;
             _isLoggedIn        = false;
             _intentionalDisconnect = false;
             _ws                = new ClientWebSocket();
@@ -89,7 +89,7 @@ namespace LannoNix
                 _ = Task.Run(ReceiveLoop);
 
                 // LOGIN 메시지 전송
-                await Send(new JObject { ["trnm"] = "LOGIN", ["token"] = _approvalKey });
+                await Send(new JObject { ["trnm"] = "LOGIN", ["token"] = _accessToken });
                 Console.WriteLine("[KiwoomWS] 연결 성공, 접속허용요청(LOGIN) 전송");
 
                 // LOGIN 응답 대기 (최대 10초)
